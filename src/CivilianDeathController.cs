@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class CivilianDeathController : MonoBehaviour{
+
+public float adjustedWeight = 1;
+public float adjustedForce = 6;
+public float ExplosionArea = 50;
+ 
+public int DestructionMin = 20;
+public int DestructionMax = 30;
+
+/// <summary>
+/// Every child with a collider becomes a loose physics piece removed after 8 s. Then the unit
+/// itself is destroyed.
+/// </summary>
+void Dead(RayAndHit rayAndHit){
+    
+    Transform[] children = GetComponentsInChildren<Transform>();
+    GameObject[] children2 = new GameObject[children.Length];
+    for(int i = 0; i < children.Length; i++){
+         children2[i] = children[i].gameObject;
+     }
+    for(int i = 0; i < children.Length; i++){
+        if(children2[i].collider != null){
+            children2[i].collider.isTrigger = false;
+            
+            Vector3 futurevol = children2[i].collider.bounds.extents;
+            // Mass is the square root of the extents product, e.g. extents 2,2,2 give sqrt(8) =
+            // 2.83.
+            float mass = futurevol.x * futurevol.y * futurevol.z * adjustedWeight;
+            mass = Mathf.Sqrt(mass);
+            
+            if(children2[i].rigidbody != null){
+                Destroy(children2[i].rigidbody);
+            }
+            
+            children2[i].AddComponent("Rigidbody");
+            children2[i].rigidbody.mass = mass;
+            children2[i].transform.parent = null;
+            children2[i].AddComponent("DestroyUsedPart");
+            children2[i].SendMessage("StartClock", 8);
+            
+            Vector3 distvector = rayAndHit.hitPoint - children2[i].transform.position;
+            distvector.Normalize();
+            distvector *= rayAndHit.damage * adjustedForce;
+
+            float distance = (rayAndHit.hitPoint - children2[i].transform.position).magnitude;
+            float rayForce = rayAndHit.damage * adjustedForce;
+            // Force is damage * adjustedForce. The radius is the piece's own distance to the hit,
+            // with an upward modifier of 3.
+            children2[i].rigidbody.AddExplosionForce(rayForce, rayAndHit.hitPoint, distance, 3.0f);
+        }
+    }
+
+    Destroy(gameObject);
+}
+
+}

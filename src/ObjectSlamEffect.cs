@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns hitParticles when the body loses more than hitSpeed of speed in one physics step, at most
+/// four times.
+/// </summary>
+public class ObjectSlamEffect : MonoBehaviour
+{
+
+    private GameObject hitParticles;
+    private int hitCount;
+    private Vector3 lastAngleVelocity = new Vector3();
+    private Vector3 lastVelocity = new Vector3();
+    private float hitSpeed = 40f;
+
+
+    private void Start()
+    {
+    }
+
+    private void SetHitParticles(GameObject newEffect)
+    {
+        hitParticles = newEffect;
+    }
+
+    private void FixedUpdate()
+    {
+        // Stays idle until SetHitParticles supplies an effect; hitCount caps the bursts at four.
+        if (hitParticles != null && hitCount < 4)
+        {
+            Vector3 currentVelocity = gameObject.rigidbody.velocity;
+            Vector3 currentAngleVelocity = gameObject.rigidbody.angularVelocity;
+
+
+            float lastNumb = currentVelocity.magnitude;
+            float lastVelocityMagnitude = lastVelocity.magnitude;
+            // This reads the linear velocity, so this test checks linear speed a second time, not
+            // angular speed.
+            float angleMagnitude = currentVelocity.magnitude;
+            float lastAngleMagnitude = lastAngleVelocity.magnitude;
+
+            // A drop from 50 to 5 in one step (45 > 40) counts as an impact; a steady slowdown
+            // does not.
+            if (lastVelocityMagnitude - lastNumb > hitSpeed)
+            {
+                GameObject particles = Instantiate(hitParticles, gameObject.transform.position, new Quaternion()) as GameObject;
+                hitCount++;
+            }
+            else if (lastAngleMagnitude - angleMagnitude > hitSpeed)
+            {
+                GameObject particles = Instantiate(hitParticles, gameObject.transform.position, new Quaternion()) as GameObject;
+                hitCount++;
+            }
+
+
+            lastAngleVelocity = currentAngleVelocity;
+            lastVelocity = currentVelocity;
+        }
+
+
+
+    }
+}
