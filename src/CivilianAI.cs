@@ -28,6 +28,11 @@ public class CivilianAI : CivilianAIBase
 	}
 
 	public void RunFromEnemy(){
+		// Heads for the point opposite the player, at this height.
+		Vector3 away = transform.position * 2 - player.position;
+		away.y = transform.position.y;
+		RotateTowardsPosition (away, rotateSpeed);
+		MoveTo (away);
 	}
 
 	/// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum EnemyType {Normal, Flyer, Melee, Jumper, Dodger, Boss}
 
 /// <summary>
 /// Base for police enemies. Behaviours add to movement during a frame and MakeMovement applies it

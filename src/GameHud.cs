@@ -40,6 +40,7 @@ public class GameHud : MonoBehaviour {
 	void Awake() {
 		PointList = new ArrayList();
 		killCount = 0;
+		buildingCount = 0;
 		destructionValue = 0;
 	}
 	void Update() {

@@ -12,6 +12,8 @@ public class HeroExploder : MonoBehaviour {
 		
 	}
 	
+	void Dead(RayAndHit rayAndHit) { Explode(); }	// the fatal hit (HeroHealthController)
+
 	/// <summary>
 	/// Spawns particles and makes every child collider solid. It then detaches each ExplodeParts
 	/// item, gives it a 1 kg Rigidbody and pushes it outward from the hero's centre with a force of

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// The spawn tester EnemySpawning places where an enemy may appear. After a physics step it tells
+/// the "game area" SpawnGood when it touched nothing but the floor; otherwise SpawnBad, and it
+/// removes itself (SpawnGood destroys it in the good case).
+/// </summary>
+public class PreSpawnTest : MonoBehaviour {
+	private GameObject gameArea;
+	private GameObject floor;
+	private bool touchedOther;
+	private int fixedUpdates;
+
+	void Start() {
+		gameArea = GameObject.FindWithTag("game area");
+		floor = gameArea.GetComponent<EnemySpawning>().floor;
+	}
+
+	void OnTriggerEnter(Collider other) {
+		OnTriggerStay(other);
+	}
+
+	void OnTriggerStay(Collider other) {
+		if(other.gameObject != floor) {
+			touchedOther = true;
+		}
+	}
+
+	void FixedUpdate() {
+		// The first FixedUpdate comes before this tester's first physics step, the second after it.
+		fixedUpdates++;
+		if(fixedUpdates < 2) {
+			return;
+		}
+		if(touchedOther) {
+			gameArea.SendMessage("SpawnBad", gameObject);
+			Destroy(gameObject);
+		}
+		else {
+			gameArea.SendMessage("SpawnGood", gameObject);
+		}
+	}
+}

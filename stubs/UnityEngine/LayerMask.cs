@@ -1,0 +1,15 @@
+// Stand-in for the Unity 4 engine (UnityEngine), written from the game scripts' calls; not Unity's code.
+using System;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        int mask;
+
+        public int value { get { return mask; } set { mask = value; } }
+
+        public static implicit operator int(LayerMask m) { return m.mask; }
+        public static implicit operator LayerMask(int i) { LayerMask m; m.mask = i; return m; }
+    }
+}

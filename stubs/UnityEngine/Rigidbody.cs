@@ -1,0 +1,48 @@
+// Stand-in for the Unity 4 engine (UnityEngine), written from the game scripts' calls; not Unity's code.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>A body that Physics.Simulate moves each fixed step; forces change its velocities at once.</summary>
+    public class Rigidbody : Component
+    {
+        public float mass = 1;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public bool useGravity = true;
+        public bool isKinematic;
+        public float drag;
+        internal bool sleeping;
+
+        /// <summary>Force adds F/mass for one fixed step of 1/30 s; Impulse adds F/mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); sleeping = false; }
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); sleeping = false; }
+
+        /// <summary>An impulse away from the position (lowered by upwardsModifier), fading to nothing at radius (none when radius is 0).</summary>
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0)
+        {
+            Collider c = GetComponent<Collider>();
+            Vector3 near = c != null ? c.ClosestPointOnBounds(explosionPosition) : transform.position;
+            float distance = (near - explosionPosition).magnitude;
+            if (explosionRadius > 0 && distance > explosionRadius) return;
+            float fade = explosionRadius > 0 ? 1 - distance / explosionRadius : 1;
+            Vector3 dir = (transform.position - (explosionPosition - Vector3.up * upwardsModifier)).normalized;
+            AddForce(dir * explosionForce * fade, ForceMode.Impulse);
+        }
+
+        public void WakeUp() { sleeping = false; }
+        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+
+        Vector3 Change(Vector3 f, ForceMode mode)
+        {
+            float m = mass > 0 ? mass : 1;
+            switch (mode)
+            {
+                case ForceMode.Impulse: return f / m;
+                case ForceMode.VelocityChange: return f;
+                case ForceMode.Acceleration: return f * Time.step;
+                default: return f / m * Time.step;
+            }
+        }
+    }
+}
