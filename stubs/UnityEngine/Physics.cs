@@ -141,6 +141,8 @@ namespace UnityEngine
             return true;
         }
 
+        static float Depth(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
+
         /// <summary>One object tree in the sense of blocking: one is the other or its ancestor.</summary>
         static bool Related(Collider a, Collider b) { return a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform); }
         static bool Related(Transform mover, Collider c) { return c.transform.IsChildOf(mover) || mover.IsChildOf(c.transform); }
@@ -175,7 +177,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Moves the transform by d along the axis, as far as the own boxes can go: a box stops at the face of another
-        /// box it would newly overlap or pass through, or that it already overlaps and is moving further into. Updates the own boxes.
+        /// box it would newly overlap or pass through; a box it already overlaps stops it only where the move goes deeper into it. Updates the own boxes.
         /// </summary>
         static bool MoveAxis(Transform mover, List<Box> own, List<Box> others, int axis, float d)
         {
@@ -188,11 +190,12 @@ namespace UnityEngine
                 // The box swept from where it is to where it would be, so a fast move cannot pass through.
                 Bounds swept = mine.bounds;
                 swept.SetMinMax(Vector3.Min(swept.min, swept.min + Axis(axis) * d), Vector3.Max(swept.max, swept.max + Axis(axis) * d));
+                Bounds moved = new Bounds(mine.bounds.center + Axis(axis) * d, mine.bounds.size);
                 foreach (Box other in others)
                 {
                     Bounds ob = other.bounds;
-                    if (!Overlap(swept, ob)) continue;
-                    if (Overlap(mine.bounds, ob) && (ob.center[axis] - mine.bounds.center[axis]) * d <= 0) continue;
+                    if (Overlap(mine.bounds, ob)) { if (Depth(moved, ob, axis) <= Depth(mine.bounds, ob, axis)) continue; }
+                    else if (!Overlap(swept, ob)) continue;
                     float contact = d > 0 ? ob.min[axis] - mine.bounds.max[axis] : ob.max[axis] - mine.bounds.min[axis];
                     contact = d > 0 ? Mathf.Clamp(contact, 0, d) : Mathf.Clamp(contact, d, 0);
                     if (Math.Abs(contact) < Math.Abs(allowed)) allowed = contact;
