@@ -1,6 +1,4 @@
 // Stand-in for the Unity 4 engine (UnityEngine), written from the game scripts' calls; not Unity's code.
-using System;
-
 namespace UnityEngine
 {
     /// <summary>A sound by name and length in seconds; no samples.</summary>

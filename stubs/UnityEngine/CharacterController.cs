@@ -12,6 +12,8 @@ namespace UnityEngine
         public CollisionFlags collisionFlags { get; private set; }
         public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
 
+        internal override void Shape(out Vector3 a, out Vector3 b) { a = center; b = new Vector3(height, radius, 0); }
+
         // The capsule's box stays upright as the object turns, scaled by the object's scale.
         internal override Bounds WorldBox()
         {

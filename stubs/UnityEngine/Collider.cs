@@ -1,5 +1,6 @@
 // Stand-in for the Unity 4 engine (UnityEngine), written from the game scripts' calls; not Unity's code.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,7 +10,50 @@ namespace UnityEngine
         public bool isTrigger;
         public bool enabled = true;
 
-        public Bounds bounds { get { return WorldBox(); } }
+        // The last world box and the local values it came from (shape, then each transform up to the root).
+        Bounds cached;
+        List<Transform> chain = new List<Transform>();
+        List<Vector3> seen = new List<Vector3>();
+        List<Quaternion> turns = new List<Quaternion>();
+
+        public Bounds bounds
+        {
+            get
+            {
+                if (!Unchanged())
+                {
+                    cached = WorldBox();
+                    chain.Clear(); seen.Clear(); turns.Clear();
+                    Shape(out Vector3 a, out Vector3 b);
+                    seen.Add(a); seen.Add(b);
+                    for (Transform t = transform; t != null; t = t.parentTransform)
+                    {
+                        chain.Add(t); seen.Add(t.localPosition); seen.Add(t.localScale); turns.Add(t.localRotation);
+                    }
+                }
+                return cached;
+            }
+        }
+
+        bool Unchanged()
+        {
+            if (chain.Count == 0) return false;
+            Shape(out Vector3 a, out Vector3 b);
+            if (!Same(a, seen[0]) || !Same(b, seen[1])) return false;
+            Transform t = transform;
+            for (int i = 0; i < chain.Count; i++, t = t.parentTransform)
+            {
+                if (!ReferenceEquals(t, chain[i]) || !Same(t.localPosition, seen[2 + 2 * i]) || !Same(t.localScale, seen[3 + 2 * i])) return false;
+                Quaternion q = t.localRotation, r = turns[i];
+                if (q.x != r.x || q.y != r.y || q.z != r.z || q.w != r.w) return false;
+            }
+            return t == null;
+        }
+
+        static bool Same(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
+
+        /// <summary>The values of the collider's own that its box depends on.</summary>
+        internal virtual void Shape(out Vector3 a, out Vector3 b) { a = b = Vector3.zero; }
 
         /// <summary>The world box: a unit box turned and scaled with the transform.</summary>
         internal virtual Bounds WorldBox() { return Box(Vector3.zero, Vector3.one); }
@@ -40,8 +84,12 @@ namespace UnityEngine
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 
-        /// <summary>Takes part in raycasts and contacts now: enabled, on a live scene object.</summary>
-        internal bool Active { get { return enabled && !destroyed && gameObject.live; } }
+        internal override void AfterClone(Func<Object, Object> remap)
+        {
+            chain = new List<Transform>();
+            seen = new List<Vector3>();
+            turns = new List<Quaternion>();
+        }
 
         static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
     }
@@ -51,6 +99,7 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
+        internal override void Shape(out Vector3 a, out Vector3 b) { a = center; b = size; }
         internal override Bounds WorldBox() { return Box(center, size); }
     }
 }

@@ -85,15 +85,29 @@ namespace UnityEngine
                     hits.Add(new RaycastHit { point = near, normal = -dir, distance = 0, collider = c });
                     continue;
                 }
+                // The centre's path first meets a box grown by the radius; near its corners the sphere can still
+                // miss, so find the first point on the path within the radius (the gap shrinks, then grows).
                 Bounds grown = new Bounds(b.center, b.size + Vector3.one * (2 * radius));
-                if (dir.sqrMagnitude > 0 && RayBox(origin, dir, grown, out float t, out Vector3 normal) && t <= distance)
+                float start = 0;
+                if (!grown.Contains(origin) && !(dir.sqrMagnitude > 0 && RayBox(origin, dir, grown, out start, out Vector3 unused))) continue;
+                if (start > distance) continue;
+                Func<float, float> gap = s => (b.ClosestPoint(origin + dir * s) - (origin + dir * s)).magnitude - radius;
+                float lo = start, hi = Math.Min(distance, start + grown.size.magnitude);
+                for (int i = 0; i < 40; i++)
                 {
-                    Vector3 centre = origin + dir * t;
-                    Vector3 point = b.ClosestPoint(centre);
-                    // The grown box's corners stick out past the swept sphere: skip a corner miss.
-                    if ((point - centre).magnitude > radius * 1.0001f) continue;
-                    hits.Add(new RaycastHit { point = point, normal = (centre - point).normalized, distance = t, collider = c });
+                    float m1 = lo + (hi - lo) / 3, m2 = hi - (hi - lo) / 3;
+                    if (gap(m1) <= gap(m2)) hi = m2; else lo = m1;
                 }
+                if (gap(hi) > 0) continue;
+                lo = start;
+                for (int i = 0; i < 30; i++)
+                {
+                    float mid = (lo + hi) / 2;
+                    if (gap(mid) <= 0) hi = mid; else lo = mid;
+                }
+                Vector3 centre = origin + dir * hi;
+                Vector3 point = b.ClosestPoint(centre);
+                hits.Add(new RaycastHit { point = point, normal = (centre - point).normalized, distance = hi, collider = c });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
@@ -101,8 +115,21 @@ namespace UnityEngine
 
         static IEnumerable<Collider> Solid(int layerMask)
         {
-            foreach (Collider c in Engine.All<Collider>())
-                if (c.enabled && !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
+            foreach (Collider c in Colliders())
+                if (!c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
+        }
+
+        /// <summary>Enabled colliders of live scene objects (Engine.All without its copies: these loops run often and change nothing).</summary>
+        static IEnumerable<Collider> Colliders()
+        {
+            List<GameObject> objects = Engine.objects;
+            for (int i = 0; i < objects.Count; i++)
+            {
+                GameObject go = objects[i];
+                if (!go.live) continue;
+                for (int j = 0; j < go.components.Count; j++)
+                    if (go.components[j] is Collider c && c.enabled && !c.destroyed) yield return c;
+            }
         }
 
         /// <summary>Slab test: distance to where the ray enters the box, and the face it enters by.</summary>
@@ -113,35 +140,51 @@ namespace UnityEngine
             Vector3 lo = b.min, hi = b.max;
             float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
             int axis = -1;
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(d[i]) < 1e-9f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
-                    continue;
-                }
-                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
-                if (Math.Min(t1, t2) > enter) { enter = Math.Min(t1, t2); axis = i; }
-                exit = Math.Min(exit, Math.Max(t1, t2));
-            }
+            if (!Slab(o.x, d.x, lo.x, hi.x, 0, ref enter, ref exit, ref axis) || !Slab(o.y, d.y, lo.y, hi.y, 1, ref enter, ref exit, ref axis)
+                || !Slab(o.z, d.z, lo.z, hi.z, 2, ref enter, ref exit, ref axis)) return false;
             if (axis < 0 || enter > exit || enter < 0) return false;
             t = enter;
             normal[axis] = d[axis] > 0 ? -1 : 1;
             return true;
         }
 
-        // ---- moving boxes ----
-
-        /// <summary>Boxes overlap by more than the skin on every axis (slack &lt; 0: touching within -slack counts).</summary>
-        static bool Overlap(Bounds a, Bounds b, float slack = Skin)
+        static bool Slab(float o, float d, float lo, float hi, int i, ref float enter, ref float exit, ref int axis)
         {
-            Vector3 alo = a.min, ahi = a.max, blo = b.min, bhi = b.max;
-            for (int i = 0; i < 3; i++)
-                if (Math.Min(ahi[i], bhi[i]) - Math.Max(alo[i], blo[i]) <= slack) return false;
-            return true;
+            if (Math.Abs(d) < 1e-9f) return o >= lo && o <= hi;
+            float t1 = (lo - o) / d, t2 = (hi - o) / d;
+            if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
+            if (t1 > enter) { enter = t1; axis = i; }
+            if (t2 < exit) exit = t2;
+            return enter <= exit;
         }
 
-        static float Depth(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
+        // ---- moving boxes ----
+
+        /// <summary>A collider with its world box as corners, taken once per query or step.</summary>
+        class Box
+        {
+            public Collider collider;
+            public bool trigger;
+            public Vector3 lo, hi;
+            public Box(Collider c) { collider = c; trigger = c.isTrigger; Set(c.bounds); }
+            public void Set(Bounds b) { lo = b.min; hi = b.max; }
+            public void Shift(int axis, float d) { lo[axis] += d; hi[axis] += d; }
+        }
+
+        static List<Box> Boxes()
+        {
+            List<Box> boxes = new List<Box>();
+            foreach (Collider c in Colliders()) boxes.Add(new Box(c));
+            return boxes;
+        }
+
+        /// <summary>Boxes overlap by more than slack on every axis (a negative slack lets boxes that touch within it count).</summary>
+        static bool Overlap(Vector3 alo, Vector3 ahi, Vector3 blo, Vector3 bhi, float slack)
+        {
+            return Math.Min(ahi.x, bhi.x) - Math.Max(alo.x, blo.x) > slack
+                && Math.Min(ahi.y, bhi.y) - Math.Max(alo.y, blo.y) > slack
+                && Math.Min(ahi.z, bhi.z) - Math.Max(alo.z, blo.z) > slack;
+        }
 
         /// <summary>One object tree in the sense of blocking: one is the other or its ancestor.</summary>
         static bool Related(Collider a, Collider b) { return a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform); }
@@ -149,71 +192,57 @@ namespace UnityEngine
 
         static bool Ignored(Collider a, Collider b) { return ignored[a.gameObject.layer, b.gameObject.layer]; }
 
-        class Box
-        {
-            public Collider collider;
-            public Bounds bounds;
-        }
-
-        static List<Box> Boxes()
-        {
-            List<Box> boxes = new List<Box>();
-            foreach (Collider c in Engine.All<Collider>())
-                if (c.enabled) boxes.Add(new Box { collider = c, bounds = c.bounds });
-            return boxes;
-        }
-
         /// <summary>CharacterController.Move: y, then x, then z, each stopped by other objects' solid colliders.</summary>
         internal static CollisionFlags Move(CharacterController cc, Vector3 motion)
         {
-            List<Box> own = new List<Box> { new Box { collider = cc, bounds = cc.bounds } };
-            List<Box> others = Boxes().FindAll(b => !b.collider.isTrigger && !Related(cc.transform, b.collider) && !Ignored(cc, b.collider));
+            List<Box> own = new List<Box> { new Box(cc) { trigger = false } };
+            List<Box> others = Boxes();
+            Func<Collider, bool> blocks = c => !Related(cc.transform, c) && !Ignored(cc, c);
             CollisionFlags flags = CollisionFlags.None;
-            if (MoveAxis(cc.transform, own, others, 1, motion.y)) flags |= motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
-            if (MoveAxis(cc.transform, own, others, 0, motion.x)) flags |= CollisionFlags.Sides;
-            if (MoveAxis(cc.transform, own, others, 2, motion.z)) flags |= CollisionFlags.Sides;
+            if (MoveAxis(cc.transform, own, others, blocks, 1, motion.y)) flags |= motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
+            if (MoveAxis(cc.transform, own, others, blocks, 0, motion.x)) flags |= CollisionFlags.Sides;
+            if (MoveAxis(cc.transform, own, others, blocks, 2, motion.z)) flags |= CollisionFlags.Sides;
             return flags;
         }
 
         /// <summary>
-        /// Moves the transform by d along the axis, as far as the own boxes can go: a box stops at the face of another
-        /// box it would newly overlap or pass through; a box it already overlaps stops it only where the move goes deeper into it. Updates the own boxes.
+        /// Moves the transform by d along the axis, as far as the own boxes can go: a box stops at the face of a solid box
+        /// it would newly overlap or pass through; one it already overlaps stops it only where the move goes deeper into it.
         /// </summary>
-        static bool MoveAxis(Transform mover, List<Box> own, List<Box> others, int axis, float d)
+        static bool MoveAxis(Transform mover, List<Box> own, List<Box> others, Func<Collider, bool> blocks, int axis, float d)
         {
-            if (d == 0 || own.Count == 0) { Shift(mover, own, axis, d); return false; }
             float allowed = d;
             bool blocked = false;
-            foreach (Box mine in own)
-            {
-                if (mine.collider.isTrigger) continue;
-                // The box swept from where it is to where it would be, so a fast move cannot pass through.
-                Bounds swept = mine.bounds;
-                swept.SetMinMax(Vector3.Min(swept.min, swept.min + Axis(axis) * d), Vector3.Max(swept.max, swept.max + Axis(axis) * d));
-                Bounds moved = new Bounds(mine.bounds.center + Axis(axis) * d, mine.bounds.size);
-                foreach (Box other in others)
+            if (d != 0)
+                foreach (Box mine in own)
                 {
-                    Bounds ob = other.bounds;
-                    if (Overlap(mine.bounds, ob)) { if (Depth(moved, ob, axis) <= Depth(mine.bounds, ob, axis)) continue; }
-                    else if (!Overlap(swept, ob)) continue;
-                    float contact = d > 0 ? ob.min[axis] - mine.bounds.max[axis] : ob.max[axis] - mine.bounds.min[axis];
-                    contact = d > 0 ? Mathf.Clamp(contact, 0, d) : Mathf.Clamp(contact, d, 0);
-                    if (Math.Abs(contact) < Math.Abs(allowed)) allowed = contact;
-                    blocked = true;
+                    if (mine.trigger) continue;
+                    // The box swept from where it is to where it would be, so a fast move cannot pass through.
+                    Vector3 sweptLo = mine.lo, sweptHi = mine.hi;
+                    if (d > 0) sweptHi[axis] += d; else sweptLo[axis] += d;
+                    float lo = mine.lo[axis], hi = mine.hi[axis];
+                    foreach (Box other in others)
+                    {
+                        if (other.trigger || !Overlap(sweptLo, sweptHi, other.lo, other.hi, Skin)) continue;
+                        float olo = other.lo[axis], ohi = other.hi[axis];
+                        // Already inside it: blocked only when the overlap on this axis would grow.
+                        if (Overlap(mine.lo, mine.hi, other.lo, other.hi, Skin)
+                            && Math.Min(hi + d, ohi) - Math.Max(lo + d, olo) <= Math.Min(hi, ohi) - Math.Max(lo, olo)) continue;
+                        if (!blocks(other.collider)) continue;
+                        float contact = d > 0 ? Mathf.Clamp(olo - hi, 0, d) : Mathf.Clamp(ohi - lo, d, 0);
+                        if (Math.Abs(contact) < Math.Abs(allowed)) allowed = contact;
+                        blocked = true;
+                    }
                 }
+            if (allowed != 0)
+            {
+                Vector3 step = Vector3.zero;
+                step[axis] = allowed;
+                mover.position += step;
+                foreach (Box b in own) b.Shift(axis, allowed);
             }
-            Shift(mover, own, axis, allowed);
             return blocked;
         }
-
-        static void Shift(Transform mover, List<Box> own, int axis, float d)
-        {
-            if (d == 0) return;
-            mover.position += Axis(axis) * d;
-            foreach (Box b in own) b.bounds = new Bounds(b.bounds.center + Axis(axis) * d, b.bounds.size);
-        }
-
-        static Vector3 Axis(int axis) { Vector3 v = Vector3.zero; v[axis] = 1; return v; }
 
         static long Pair(Collider a, Collider b)
         {
@@ -244,11 +273,11 @@ namespace UnityEngine
             foreach (Rigidbody rb in bodies)
                 foreach (Box mine in owned[rb])
                 {
-                    if (mine.collider.isTrigger) continue;
+                    if (mine.trigger) continue;
                     foreach (Box other in boxes)
                     {
                         Collider a = mine.collider, b = other.collider;
-                        if (b.isTrigger || a == b || Related(a, b) || Ignored(a, b) || !Overlap(mine.bounds, other.bounds, -Skin)) continue;
+                        if (other.trigger || ReferenceEquals(a, b) || !Overlap(mine.lo, mine.hi, other.lo, other.hi, -Skin) || Related(a, b) || Ignored(a, b)) continue;
                         long key = Pair(a, b);
                         if (!nowTouching.Add(key) || touching.Contains(key)) continue;
                         send(rb.gameObject, "OnCollisionEnter", new Collision(b));
@@ -261,11 +290,11 @@ namespace UnityEngine
             HashSet<long> nowOverlapping = new HashSet<long>();
             foreach (Box trig in boxes)
             {
-                if (!trig.collider.isTrigger) continue;
+                if (!trig.trigger) continue;
                 foreach (Box other in boxes)
                 {
                     Collider t = trig.collider, o = other.collider;
-                    if (t == o || t.transform.root == o.transform.root || Ignored(t, o) || !Overlap(trig.bounds, other.bounds, 0)) continue;
+                    if (ReferenceEquals(t, o) || !Overlap(trig.lo, trig.hi, other.lo, other.hi, 0) || Ignored(t, o) || t.transform.root == o.transform.root) continue;
                     // Keyed by the trigger first: two overlapping triggers each get their own Enter.
                     long key = ((long)t.GetInstanceID() << 32) | (uint)o.GetInstanceID();
                     nowOverlapping.Add(key);
@@ -294,11 +323,11 @@ namespace UnityEngine
             if (w.sqrMagnitude > 0)
             {
                 rb.transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * rb.transform.rotation;
-                foreach (Box b in own) b.bounds = b.collider.bounds;
+                foreach (Box b in own) b.Set(b.collider.bounds);
             }
-            List<Box> others = boxes.FindAll(b => !b.collider.isTrigger && !Related(rb.transform, b.collider) && !own.Exists(m => Ignored(m.collider, b.collider)));
+            Func<Collider, bool> blocks = c => !Related(rb.transform, c) && !own.Exists(m => Ignored(m.collider, c));
             foreach (int axis in new[] { 1, 0, 2 })
-                if (MoveAxis(rb.transform, own, others, axis, v[axis] * dt))
+                if (MoveAxis(rb.transform, own, boxes, blocks, axis, v[axis] * dt))
                 {
                     if (axis == 1 && v.y < 0)
                     {

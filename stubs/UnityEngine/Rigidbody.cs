@@ -1,6 +1,4 @@
 // Stand-in for the Unity 4 engine (UnityEngine), written from the game scripts' calls; not Unity's code.
-using System;
-
 namespace UnityEngine
 {
     /// <summary>A body that Physics.Simulate moves each fixed step; forces change its velocities at once.</summary>
