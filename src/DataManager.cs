@@ -81,12 +81,10 @@ public static class DataManager {
 	public static void save(string key, int value) {
 		if(CurrentSave < 0) return;
 		PlayerPrefs.SetInt(Key(CurrentSave, key), value);
-		PlayerPrefs.Save();
 	}
 	public static void save(string key, float value) {
 		if(CurrentSave < 0) return;
 		PlayerPrefs.SetFloat(Key(CurrentSave, key), value);
-		PlayerPrefs.Save();
 	}
 
 	public static bool hasSave(int i) {

@@ -20,8 +20,10 @@ public class PreSpawnTest : MonoBehaviour {
 		OnTriggerStay(other);
 	}
 
+	// Touches before the first FixedUpdate come from the frame it was placed in, beside the
+	// enemy copy EnemySpawning measured it by (destroyed at that frame's end), so they don't count.
 	void OnTriggerStay(Collider other) {
-		if(other.gameObject != floor) {
+		if(fixedUpdates > 0 && other.gameObject != floor) {
 			touchedOther = true;
 		}
 	}
