@@ -83,7 +83,7 @@ public static class Program
                 break;
             case "escape":
                 Host.Hold("escape", 1);
-                Host.Step();
+                Host.Step(7);
                 break;
             default:
                 throw new ArgumentException("unknown command " + words[0] + " (click, drag, hold, type, mouse, wait, escape, quit)");
