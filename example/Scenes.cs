@@ -54,7 +54,7 @@ public static class Scenes
         Transform aim = new GameObject("aim target") { tag = "AimTarget" }.transform;
         GameObject floor = Box("floor", null, new Vector3(0, -10, 0), new Vector3(4000, 20, 4000), Color.grey, true);
 
-        GameObject particles = Particles("particles", 0);
+        GameObject particles = Particles("particles");
         GameObject explosion = Explosion("explosion", HeroShotLayer, particles);
         GameObject hero = Hero(aim, particles, explosion);
 
@@ -122,6 +122,7 @@ public static class Scenes
         health.energyShield = Box("energy shield", hero.transform, new Vector3(0, 15, 0), new Vector3(40, 40, 40), Color.blue, false);
         health.energyShield.renderer.enabled = false;
         health.hitParticles = particles;
+        health.hitSound = Sound("robot hit");
 
         GameObject laser = Laser("laser", Color.yellow);
         GameObject slap = Host.MakePrefab("slap effect");
@@ -141,6 +142,7 @@ public static class Scenes
             weapon.aimTarget = aim;
             weapon.muzzleFlash = flashes[i];
             weapon.accuracy = 0;
+            weapon.attackSound = Sound("shot " + (i + 1));
         }
         weapons[0].energyCost = 5;
         weapons[0].firingSpeed = 0.5f;
@@ -196,10 +198,9 @@ public static class Scenes
         health.health = health.maxHealth = level == 0 ? 10 : 20 * level;
         enemy.AddComponent<CivilianDeathController>();
         enemy.AddComponent<RobotGlowing>().GlowingObjects = new[] { head };
-        CivilianAIBase ai;
         if (level == 0)
         {
-            ai = enemy.AddComponent<CivilianAI>();
+            enemy.AddComponent<CivilianAI>();
             enemy.AddComponent<RobotColoring>().coloredObjects = new[] { torso };
         }
         else
@@ -215,7 +216,6 @@ public static class Scenes
             police.bombDrop = bomb;
             animation.AddClip(new AnimationClip("enemyAim", 1), "enemyAim");
             animation.AddClip(new AnimationClip("enemyAimFinished", 1), "enemyAimFinished");
-            ai = police;
         }
         return enemy;
     }
@@ -229,6 +229,8 @@ public static class Scenes
         for (int i = 0; i < floors; i++)
             exploder.destructibles[i] = Box("part " + i, building.transform, new Vector3(0, 1 + floorSize.y * (i + 0.5f), 0), floorSize, color, true);
         exploder.settleParticles = exploder.hitParticles = exploder.houseDeadParticles = particles;
+        exploder.hitSound = Sound("building hit");
+        exploder.houseDeadSound = Sound("building falls");
         return building;
     }
 
@@ -261,13 +263,13 @@ public static class Scenes
         explosion.layer = layer;
         explosion.AddComponent<BoxCollider>().size = Vector3.one * 40;
         explosion.AddComponent<Rigidbody>().isKinematic = true;
-        explosion.AddComponent<RocketExplosion>();
+        explosion.AddComponent<RocketExplosion>().explosionSound = Sound("explosion");
         ParticleChild(explosion.transform, true).AddComponent<ParticleAnimator>().autodestruct = true;
         return explosion;
     }
 
     /// <summary>An effect that leaves its particles standing and removes itself.</summary>
-    static GameObject Particles(string name, int layer)
+    static GameObject Particles(string name)
     {
         GameObject effect = Host.MakePrefab(name);
         effect.AddComponent<DetachChildrenAndDestroy>();
@@ -293,6 +295,9 @@ public static class Scenes
         emitter.maxEnergy = energy;
         go.AddComponent<ParticleAnimator>().autodestruct = true;
     }
+
+    /// <summary>A blank placeholder sound, one second long.</summary>
+    static AudioClip Sound(string name) { return new AudioClip(name, 1); }
 
     static Camera MakeCamera(string name, Transform parent)
     {
