@@ -71,7 +71,7 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>Every collider a sphere meets as it sweeps along the direction, nearest first; ones it starts in have distance 0.</summary>
+        /// <summary>Every collider a sphere meets as it sweeps along the direction (its box grown by the radius on the path), nearest first.</summary>
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -79,35 +79,11 @@ namespace UnityEngine
             foreach (Collider c in Solid(layerMask))
             {
                 Bounds b = c.bounds;
-                Vector3 near = b.ClosestPoint(origin);
-                if ((near - origin).magnitude <= radius)
-                {
-                    hits.Add(new RaycastHit { point = near, normal = -dir, distance = 0, collider = c });
-                    continue;
-                }
-                // The centre's path first meets a box grown by the radius; near its corners the sphere can still
-                // miss, so find the first point on the path within the radius (the gap shrinks, then grows).
                 Bounds grown = new Bounds(b.center, b.size + Vector3.one * (2 * radius));
-                float start = 0;
-                if (!grown.Contains(origin) && !(dir.sqrMagnitude > 0 && RayBox(origin, dir, grown, out start, out Vector3 unused))) continue;
-                if (start > distance) continue;
-                Func<float, float> gap = s => (b.ClosestPoint(origin + dir * s) - (origin + dir * s)).magnitude - radius;
-                float lo = start, hi = Math.Min(distance, start + grown.size.magnitude);
-                for (int i = 0; i < 40; i++)
-                {
-                    float m1 = lo + (hi - lo) / 3, m2 = hi - (hi - lo) / 3;
-                    if (gap(m1) <= gap(m2)) hi = m2; else lo = m1;
-                }
-                if (gap(hi) > 0) continue;
-                lo = start;
-                for (int i = 0; i < 30; i++)
-                {
-                    float mid = (lo + hi) / 2;
-                    if (gap(mid) <= 0) hi = mid; else lo = mid;
-                }
-                Vector3 centre = origin + dir * hi;
-                Vector3 point = b.ClosestPoint(centre);
-                hits.Add(new RaycastHit { point = point, normal = (centre - point).normalized, distance = hi, collider = c });
+                float t = 0;
+                Vector3 normal = -dir;
+                if (!grown.Contains(origin) && !(RayBox(origin, dir, grown, out t, out normal) && t <= distance)) continue;
+                hits.Add(new RaycastHit { point = b.ClosestPoint(origin + dir * t), normal = normal, distance = t, collider = c });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
