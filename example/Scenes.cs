@@ -201,7 +201,9 @@ public static class Scenes
         if (level == 0)
         {
             enemy.AddComponent<CivilianAI>();
-            enemy.AddComponent<RobotColoring>().coloredObjects = new[] { torso };
+            RobotColoring coloring = enemy.AddComponent<RobotColoring>();
+            coloring.coloredObjects = new[] { torso };
+            coloring.newColor = new Color(0.3f, 0.5f, 0.8f);	// civilians' paint
         }
         else
         {

@@ -54,6 +54,8 @@ public class EnemySpawning : MonoBehaviour {
 	void SpawnStart() {
 		threatLevel = 0;
 		CurrentGoalType = GoalType.Hit;
+		CurrentGoalAmountEarned = 0;
+		CurrentGoalAmountTotal = goalAmounts[0];
 		civilians = new GameObject[totalCivilians + totalPolice];
 		player = GameObject.FindWithTag("Player").transform;
 		DeSpawnRange = deSpawnRange;

@@ -51,7 +51,7 @@ private bool inTransition{get{return true;}}
 private bool inFire{get{return false;}}
 
 private bool holstering;
-bool nextWeaponReset;
+static bool nextWeaponReset;	// shared: the active weapon changes within the frame
 
 bool gameOver;
 public static bool unlocksChecked;

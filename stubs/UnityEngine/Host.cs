@@ -12,7 +12,7 @@ namespace UnityEngine
         /// <summary>Exceptions the scripts threw; the loop logs them and goes on, as the player does.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
 
-        /// <summary>Starts afresh: no objects, scenes, input, page or time; preferences read from the file.</summary>
+        /// <summary>Starts afresh: no objects, scenes, input, page or time, default volume and quality; preferences read from the file.</summary>
         public static void Reset(string prefsFile)
         {
             Engine.Clear();
@@ -22,6 +22,8 @@ namespace UnityEngine
             GUIHost.Reset();
             Physics.Reset();
             Screen.lockCursor = false;
+            AudioListener.volume = 1;
+            QualitySettings.currentLevel = QualityLevel.Fantastic;
             Page = null;
             Errors.Clear();
             PlayerPrefs.Open(prefsFile);

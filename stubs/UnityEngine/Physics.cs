@@ -43,8 +43,6 @@ namespace UnityEngine
             Array.Clear(ignored, 0, ignored.Length);
             touching.Clear();
             overlapping.Clear();
-            QualitySettings.currentLevel = QualityLevel.Fantastic;
-            AudioListener.volume = 1;
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignored[layer2, layer1] = ignore; }
@@ -203,7 +201,7 @@ namespace UnityEngine
                         float olo = other.lo[axis], ohi = other.hi[axis];
                         // Already inside it: blocked only when the overlap on this axis would grow.
                         if (Overlap(mine.lo, mine.hi, other.lo, other.hi, Skin)
-                            && Math.Min(hi + d, ohi) - Math.Max(lo + d, olo) <= Math.Min(hi, ohi) - Math.Max(lo, olo)) continue;
+                            && Math.Min(hi + d, ohi) - Math.Max(lo + d, olo) <= Math.Min(hi, ohi) - Math.Max(lo, olo) + Skin) continue;
                         if (!blocks(other.collider)) continue;
                         float contact = d > 0 ? Mathf.Clamp(olo - hi, 0, d) : Mathf.Clamp(ohi - lo, d, 0);
                         if (Math.Abs(contact) < Math.Abs(allowed)) allowed = contact;
