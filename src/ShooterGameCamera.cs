@@ -14,6 +14,7 @@ public class ShooterGameCamera : MonoBehaviour {
 	public float maxVerticalAngle = 60;
 	public Vector3 pivotOffset = new Vector3(0, 20, 0);	// above the player's position
 	public Vector3 camOffset = new Vector3(0, 10, -60);	// from the pivot, in the camera's frame
+	public LayerMask obstacles = 1;	// what the camera can't stand behind: the Default layer
 	private float angleH;
 	private float angleV;
 	private float range;
@@ -34,10 +35,16 @@ public class ShooterGameCamera : MonoBehaviour {
 		angleV = Mathf.Clamp(angleV, -maxVerticalAngle, maxVerticalAngle);
 		// Pitching up is a negative x angle.
 		transform.rotation = Quaternion.Euler(-angleV, angleH, 0);
-		transform.position = player.position + pivotOffset + transform.rotation * camOffset;
+		Vector3 pivot = player.position + pivotOffset;
+		Vector3 back = transform.rotation * camOffset;
+		RaycastHit hit;
+		// The floor or a building between the player and the camera pulls it in.
+		if(Physics.Raycast(pivot, back, out hit, back.magnitude, obstacles)) {
+			back = back.normalized * (hit.distance - 1);
+		}
+		transform.position = pivot + back;
 
 		Ray ray = new Ray(transform.position, transform.forward);
-		RaycastHit hit;
 		if(Physics.Raycast(ray, out hit, range, mask)) {
 			aimTarget.position = hit.point;
 		}
