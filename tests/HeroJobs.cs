@@ -6,10 +6,7 @@ public class HeroJobs : Play
 {
     public HeroJobs()
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
-        WeaponStateController.unlocksChecked = false;
-        WeaponStateController.activeWeapon = 2;
+        UseSave0();
     }
 
     static GameObject Load() { Host.LoadLevel("Scene2"); Host.Step(5); return GameObject.Find("bad robot"); }

@@ -8,8 +8,7 @@ public class MenuControllerJobs : Play
 {
     internal static void Game(int highestThreat)
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
+        UseSave0();
         DataManager.save(DataManager.HighestThreat, highestThreat);
         Load();
     }
@@ -129,8 +128,7 @@ public class MenuControllerJobs : Play
         // A page that never loads the Kongregate API: nothing is submitted (job 17).
         var page = new System.Collections.Generic.List<string>();
         Host.Page = (f, a) => page.Add(f);
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
+        UseSave0();
         DataManager.save(DataManager.TotalKills, 10);
         DataManager.save(DataManager.TotalDestruction, 100);
         DataManager.save(DataManager.CurrentDestruction, 50);
@@ -192,8 +190,7 @@ public class MenuControllerJobsKongregate : Play
     [Fact]
     public void Job17_KongregateStatsSubmittedAfterALife()
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
+        UseSave0();
         DataManager.save(DataManager.TotalDestruction, 1000);
         DataManager.save(DataManager.TotalKills, 7);
         DataManager.save(DataManager.RecordBuildings, 3);

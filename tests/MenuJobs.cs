@@ -35,8 +35,7 @@ public class MenuJobs : Play
     [Fact]
     public void Job2_UpgradeScreenBuysWithDestructionPoints()
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
+        UseSave0();
         DataManager.save(DataManager.CurrentDestruction, 700);
         Host.LoadLevel("Scene1");
         Host.Step();

@@ -16,6 +16,8 @@ public abstract class Play : IDisposable
     {
         UnityEngine.Random.seed = 7;
         DataManager.CurrentSave = -1;
+        WeaponStateController.unlocksChecked = false;
+        WeaponStateController.activeWeapon = 2;
         Program.Start(prefs, page);
     }
 
@@ -27,14 +29,11 @@ public abstract class Play : IDisposable
 
     protected static string Scene { get { return Application.loadedLevelName; } }
 
-    /// <summary>Makes slot 0 from the start menu and plays the story into the game scene.</summary>
-    protected static void NewGame()
+    /// <summary>Save slot 0 made and chosen, as the start menu does.</summary>
+    protected static void UseSave0()
     {
-        Do("click Play");
-        Do("click New Save 0");
-        for (int i = 0; i < 4; i++) Do("click Next");
-        Do("click Play");
-        Do("wait 10");
+        DataManager.makeSave(0);
+        DataManager.CurrentSave = 0;
     }
 
     protected static int Saved(string key)

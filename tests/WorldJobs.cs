@@ -14,9 +14,7 @@ public class WorldJobs : Play
     /// <summary>Scene2 on save 0 with that highest threat (PLAY on the picker) and rifle level; the rifle in hand.</summary>
     static void Game(int threat = 0, int rifle = 0)
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
-        WeaponStateController.unlocksChecked = false;
+        UseSave0();
         DataManager.save(DataManager.HighestThreat, threat);
         DataManager.save("ROCKET", rifle);
         Host.LoadLevel("Scene2");
@@ -190,8 +188,7 @@ public class WorldJobs : Play
     [Fact]
     public void LockedOrUnaffordableUpgradeCannotBeBought()
     {
-        DataManager.makeSave(0);
-        DataManager.CurrentSave = 0;
+        UseSave0();
         DataManager.save(DataManager.HighestThreat, 3);
         DataManager.save(DataManager.CurrentDestruction, 1499);
         DataManager.save("ROCKET_HIT", 1);
