@@ -10,7 +10,6 @@ namespace UnityEngine
         public float height = 2f;
         public float radius = 0.5f;
         public CollisionFlags collisionFlags { get; private set; }
-        public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
 
         internal override void Shape(out Vector3 a, out Vector3 b) { a = center; b = new Vector3(height, radius, 0); }
 

@@ -32,22 +32,7 @@ namespace UnityEngine
         // Halves go to the even neighbour, as in Unity.
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-        }
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-        public static float DeltaAngle(float current, float target)
-        {
-            float d = Repeat(target - current, 360f);
-            return d > 180f ? d - 360f : d;
-        }
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        }
     }
 }

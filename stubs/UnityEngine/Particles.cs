@@ -9,7 +9,6 @@ namespace UnityEngine
         public bool emit = true;
         /// <summary>Host side: a one-shot emitter emits a single burst when it starts, then stops.</summary>
         public bool oneShot;
-        public float minEnergy = 1;
         public float maxEnergy = 1;
         bool burstDone, started;
         internal float lastEmitTime;

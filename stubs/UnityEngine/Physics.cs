@@ -46,7 +46,6 @@ namespace UnityEngine
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignored[layer2, layer1] = ignore; }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1, layer2]; }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -238,7 +237,7 @@ namespace UnityEngine
             }
 
             foreach (Rigidbody rb in bodies)
-                if (!rb.isKinematic && !rb.sleeping) Step(rb, owned[rb], boxes, dt);
+                if (!rb.isKinematic) Step(rb, owned[rb], boxes, dt);
 
             List<KeyValuePair<GameObject, KeyValuePair<string, object>>> sends = new List<KeyValuePair<GameObject, KeyValuePair<string, object>>>();
             Action<GameObject, string, object> send = (go, m, arg) => sends.Add(new KeyValuePair<GameObject, KeyValuePair<string, object>>(go, new KeyValuePair<string, object>(m, arg)));

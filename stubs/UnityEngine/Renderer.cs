@@ -25,8 +25,6 @@ namespace UnityEngine
             set { current = value; instanced = true; }
         }
 
-        public Material sharedMaterial { get { return current; } set { current = value; instanced = false; } }
-
         internal override void AfterClone(Func<Object, Object> remap)
         {
             if (instanced && current != null) current = new Material(current);

@@ -10,11 +10,10 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public float drag;
-        internal bool sleeping;
 
         /// <summary>Force adds F/mass for one fixed step of 1/30 s; Impulse adds F/mass.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); sleeping = false; }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); sleeping = false; }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); }
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); }
 
         /// <summary>An impulse away from the position (lowered by upwardsModifier), fading to nothing at radius (none when radius is 0).</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0)
@@ -28,8 +27,8 @@ namespace UnityEngine
             AddForce(dir * explosionForce * fade, ForceMode.Impulse);
         }
 
-        public void WakeUp() { sleeping = false; }
-        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        /// <summary>Bodies here never sleep, so there is nothing to wake.</summary>
+        public void WakeUp() { }
 
         Vector3 Change(Vector3 f, ForceMode mode)
         {
