@@ -10,7 +10,6 @@ namespace UnityEngine
         public const float Deg2Rad = PI / 180f;
         public const float Infinity = float.PositiveInfinity;
         public const float NegativeInfinity = float.NegativeInfinity;
-        public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
@@ -26,13 +25,10 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         // Halves go to the even neighbour, as in Unity.
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
     }
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
