@@ -61,6 +61,8 @@ public class HeroJobs : Play
         Vector3 toAim = aim.position - cam.position;
         Assert.True(Vector3.Cross(toAim.normalized, cam.forward).magnitude < 0.01f);
         Assert.InRange(Vector3.Dot(toAim, cam.forward), 1f, 500f);
+        Host.MoveMouse(0, -1, 60);
+        Assert.True(cam.position.y > 0);
         Assert.Empty(Host.Errors);
     }
 

@@ -155,6 +155,15 @@ public class MenuControllerJobs : Play
         Do("click Continue");
         Assert.Equal("Scene1", Scene);
         Assert.Empty(page);
+
+        // The next life's screen counts only its own buildings and kills.
+        Do("click Fight!");
+        Do("wait 10");
+        Do("click PLAY");
+        Do("wait 10");
+        Do("escape");
+        Do("click SUICIDE");
+        Assert.True(Shows("Buildings Destroyed: 0") && Shows("Kills: 0"));
         Assert.Empty(Host.Errors);
     }
 
