@@ -73,10 +73,10 @@ public static class Scenes
         GameObject laser = Laser("enemy laser", Color.red);
         GameObject bomb = Shot("bomb", 0, 3, true);
         bomb.AddComponent<DropBomb>().explosion = Explosion("bomb explosion", 0, particles);
-        spawning.civilianPrefab = Enemy("civilian", 0, particles, laser, bomb);
+        spawning.civilianPrefab = Enemy("civilian", 0, laser, bomb);
         spawning.policePrefabs = new GameObject[7];
         for (int level = 1; level <= 7; level++)
-            spawning.policePrefabs[level - 1] = Enemy("police " + level, level, particles, laser, bomb);
+            spawning.policePrefabs[level - 1] = Enemy("police " + level, level, laser, bomb);
         GameObject tester = Host.MakePrefab("spawn tester");
         tester.layer = IgnoreRaycastLayer;
         tester.AddComponent<BoxCollider>().isTrigger = true;
@@ -181,7 +181,7 @@ public static class Scenes
     }
 
     /// <summary>A civilian (level 0) or police of a level; level 7 is the boss.</summary>
-    static GameObject Enemy(string name, int level, GameObject particles, GameObject laser, GameObject bomb)
+    static GameObject Enemy(string name, int level, GameObject laser, GameObject bomb)
     {
         GameObject enemy = Host.MakePrefab(name);
         enemy.layer = EnemyLayer;
