@@ -113,7 +113,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name with the argument, or without one where it takes none.</summary>
-        internal static bool Invoke(MonoBehaviour mb, string name, object arg = null, bool hasArg = false)
+        internal static bool Invoke(MonoBehaviour mb, string name, object arg = null)
         {
             foreach (MethodInfo m in Methods(mb.GetType(), name))
             {
@@ -146,19 +146,19 @@ namespace UnityEngine
             return false;
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string name, object arg, SendMessageOptions options)
         {
             if (go.destroyed || !go.activeInHierarchy) return;
             bool found = false;
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed && Invoke(mb, name, arg, hasArg)) found = true;
+                if (c is MonoBehaviour mb && !mb.destroyed && Invoke(mb, name, arg)) found = true;
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         internal static void Send(GameObject go, string method, object arg)
         {
-            SendMessage(go, method, arg, arg != null, SendMessageOptions.DontRequireReceiver);
+            SendMessage(go, method, arg, SendMessageOptions.DontRequireReceiver);
         }
 
         internal static void CallAll(string method)
