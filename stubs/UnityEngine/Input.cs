@@ -13,17 +13,8 @@ namespace UnityEngine
         static Vector2 mouseThisFrame;
 
         public static bool GetKey(string name) { return held.Contains(name); }
-        public static bool GetKey(KeyCode key)
-        {
-            switch (key)
-            {
-                case KeyCode.UpArrow: return GetKey("up");
-                case KeyCode.DownArrow: return GetKey("down");
-                case KeyCode.LeftArrow: return GetKey("left");
-                case KeyCode.RightArrow: return GetKey("right");
-            }
-            return GetKey(key.ToString().ToLowerInvariant());
-        }
+        /// <summary>The arrow keys, by their names "up", "down", "left", "right".</summary>
+        public static bool GetKey(KeyCode key) { return GetKey(key.ToString().Replace("Arrow", string.Empty).ToLowerInvariant()); }
         public static bool anyKeyDown { get { return pressedThisFrame.Count > 0; } }
         public static string inputString { get { return typedThisFrame; } }
         public static float GetAxis(string axis)

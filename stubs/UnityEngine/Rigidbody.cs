@@ -32,14 +32,8 @@ namespace UnityEngine
 
         Vector3 Change(Vector3 f, ForceMode mode)
         {
-            float m = mass > 0 ? mass : 1;
-            switch (mode)
-            {
-                case ForceMode.Impulse: return f / m;
-                case ForceMode.VelocityChange: return f;
-                case ForceMode.Acceleration: return f * Time.step;
-                default: return f / m * Time.step;
-            }
+            Vector3 impulse = f / (mass > 0 ? mass : 1);
+            return mode == ForceMode.Impulse ? impulse : impulse * Time.step;
         }
     }
 }
