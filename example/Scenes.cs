@@ -195,7 +195,7 @@ public static class Scenes
         GameObject torso = Box("torso", enemy.transform, new Vector3(0, 10, 0) * size, new Vector3(10, 12, 8) * size, Color.grey, true);
         GameObject head = Box("head", enemy.transform, new Vector3(0, 19, 0) * size, new Vector3(6, 5, 6) * size, Color.grey, true);
         HealthController health = enemy.AddComponent<HealthController>();
-        health.health = health.maxHealth = level == 0 ? 10 : 20 * level;
+        health.health = health.maxHealth = level == 0 ? 20 : 20 * level;
         enemy.AddComponent<CivilianDeathController>();
         enemy.AddComponent<RobotGlowing>().GlowingObjects = new[] { head };
         if (level == 0)

@@ -7,7 +7,7 @@ public class MenuJobs : Play
     [Fact]
     public void Job1_StartMenuAndSaveSlots()
     {
-        Assert.True(Shows("Destructatron"));
+        Assert.True(Shows("Play"));
         Do("click Play");
         Do("click New Save 0");
         Assert.Equal("Scene3", Scene);

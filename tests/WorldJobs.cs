@@ -86,7 +86,6 @@ public class WorldJobs : Play
         Do("mouse 18 -1 1");	// face -z, looking down
         CivilianAI civilian = All<CivilianAI>()[0];
         civilian.transform.position = new Vector3(0, 0, -40);
-        civilian.GetComponent<HealthController>().health = 20;	// survives one shot: panics
         Do("wait 1");
         Do("hold 1 mouse 0");
         float distance = (civilian.transform.position - Hero.position).magnitude;
