@@ -180,7 +180,7 @@ public class BuildingExploder : MonoBehaviour
 			// the middle.
 			adjusted /= 2;
 			//adjust the local position based on local/global shift
-			parts [i].transform.position += parts [i].transform.InverseTransformDirection (adjusted);
+			parts [i].transform.position += parts [i].transform.TransformDirection (adjusted);
 			parts [i].AddComponent ("Rigidbody");
 			Vector2 mainTex = parts [i].renderer.material.mainTextureScale;
 			mainTex.x /= 2;

@@ -125,7 +125,7 @@ public void GoAttack () {
     }
     else if (Time.time > lastAttackTime + aimTime + attackToMoveDelay) {
         float angle = RotateTowardsPosition (player.transform.position, rotateSpeed);
-        if (angle <= aimAngle && lastAttackTime + aimTime + attackTime < Time.time) {
+        if (Mathf.Abs(angle) <= aimAngle && lastAttackTime + aimTime + attackTime < Time.time) {
             TryShoot();
         }
     }
@@ -185,7 +185,7 @@ public void MoveRandom () {
     }
     else{
         float angle = RotateTowardsPosition (randomMoveDirection + gameObject.transform.position, rotateSpeed);
-        if (angle <= 1) {
+        if (Mathf.Abs(angle) <= 1) {
             randomMoveTime = randomMoveTime - Time.deltaTime;
             movement+= randomMoveDirection * (moveSpeed/2) * Time.deltaTime;
         }

@@ -31,7 +31,7 @@ void Dead(RayAndHit rayAndHit){
             mass = Mathf.Sqrt(mass);
             
             if(children2[i].rigidbody != null){
-                Destroy(children2[i].rigidbody);
+                DestroyImmediate(children2[i].rigidbody);
             }
             
             children2[i].AddComponent("Rigidbody");
@@ -46,9 +46,9 @@ void Dead(RayAndHit rayAndHit){
 
             float distance = (rayAndHit.hitPoint - children2[i].transform.position).magnitude;
             float rayForce = rayAndHit.damage * adjustedForce;
-            // Force is damage * adjustedForce. The radius is the piece's own distance to the hit,
-            // with an upward modifier of 3.
-            children2[i].rigidbody.AddExplosionForce(rayForce, rayAndHit.hitPoint, distance, 3.0f);
+            // Force is damage * adjustedForce, fading out at ExplosionArea from the hit, with an
+            // upward modifier of 3.
+            children2[i].rigidbody.AddExplosionForce(rayForce, rayAndHit.hitPoint, ExplosionArea, 3.0f);
         }
     }
 

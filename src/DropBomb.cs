@@ -26,7 +26,7 @@ public class DropBomb : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter () {
         if (explosion) {
-            GameObject flash = Instantiate (explosion, gameObject.transform.position, new Quaternion()) as GameObject;
+            GameObject flash = Instantiate (explosion, gameObject.transform.position, Quaternion.identity) as GameObject;
             flash.SendMessage ("Explode", damage);
         }
         Destroy (gameObject);

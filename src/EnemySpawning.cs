@@ -147,6 +147,7 @@ public class EnemySpawning : MonoBehaviour {
 				}
 			}
 		}
+		Destroy(testObject);
 	}
 	/// <summary>
 	/// Puts the real enemy at the tester's pose, 20 units lower, tells it its slot through

@@ -90,6 +90,7 @@ public class GameHud : MonoBehaviour {
 				"+" + tempPoint.points);
 			if(tempPoint.startTime > 2) {
 				PointList.RemoveAt(x);
+				x--;
 			}
 		}
 	}

@@ -47,10 +47,11 @@ public class GrenadeThrow : MonoBehaviour {
 			float targetDist = Mathf.Sqrt(targetPosition.x*targetPosition.x +
 				targetPosition.z*targetPosition.z);
 			// Lifts the throw for higher targets. A level target gives sqrt(0.5), about 0.71, and
-			// a target at 45 degrees up gives sqrt(1.5), about 1.22.
-			float aimMod = targetPosition.y / targetDist;
+			// a target at 45 degrees up gives sqrt(1.5), about 1.22. Straight up or down counts as
+			// level, and a target steeply below gives 0, so the grenade is dropped.
+			float aimMod = targetDist > 0 ? targetPosition.y / targetDist : 0;
 			aimMod += 0.5f;
-			aimMod = Mathf.Sqrt(aimMod);
+			aimMod = Mathf.Sqrt(Mathf.Max(aimMod, 0));
 			print("aimMod::" + aimMod);
 			GameObject tempGrenade = Instantiate(grenadePrefab, 
 				gameObject.transform.position, new Quaternion()) as GameObject;

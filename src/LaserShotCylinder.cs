@@ -81,8 +81,8 @@ public class LaserShotCylinder : MonoBehaviour
             colorRange *= laserColors.Length - 1;
             int lowerColor = (int)Mathf.Floor(colorRange);
             int upperColor = (int)Mathf.Ceil(colorRange);
-            // Once startTime overshoots laserTime, Ceil can pass the last index; lowerColor is not
-            // clamped the same way.
+            // Once startTime overshoots laserTime, both can pass the last index.
+            lowerColor = Mathf.Min(lowerColor, laserColors.Length - 1);
             if (upperColor > laserColors.Length - 1)
             {
                 upperColor = laserColors.Length - 1;

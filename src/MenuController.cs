@@ -613,7 +613,7 @@ public class MenuController : MonoBehaviour
             foreach (UnityEngine.Object obj in objects)
             {
                 AudioSource source = (AudioSource)obj;
-                if (source != null && source.enabled)
+                if (source != null && source.enabled && source.isPlaying)
                 {
                     audioSourceComponents.Add(source);
                     // Looping sources keep playing while paused; only one-shot sounds are paused
@@ -632,6 +632,8 @@ public class MenuController : MonoBehaviour
             // Resuming waits one frame after timeScale goes back to 1 before re-enabling
             // animations and audio.
             yield return 0;
+            // A second PLAY during the slide-out finds the lists already resumed.
+            if (animationComponents == null) yield break;
             // turn on all animations and audio sources
             foreach (Animation anim in animationComponents)
             {

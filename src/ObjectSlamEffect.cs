@@ -34,9 +34,7 @@ public class ObjectSlamEffect : MonoBehaviour
 
             float lastNumb = currentVelocity.magnitude;
             float lastVelocityMagnitude = lastVelocity.magnitude;
-            // This reads the linear velocity, so this test checks linear speed a second time, not
-            // angular speed.
-            float angleMagnitude = currentVelocity.magnitude;
+            float angleMagnitude = currentAngleVelocity.magnitude;
             float lastAngleMagnitude = lastAngleVelocity.magnitude;
 
             // A drop from 50 to 5 in one step (45 > 40) counts as an impact; a steady slowdown

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The spawn tester EnemySpawning places where an enemy may appear. After a physics step it tells
-/// the "game area" SpawnGood when it touched nothing but the floor; otherwise SpawnBad, and it
-/// removes itself (SpawnGood destroys it in the good case).
+/// the "game area" SpawnGood when it touched nothing but the floor; otherwise SpawnBad. Both remove
+/// it.
 /// </summary>
 public class PreSpawnTest : MonoBehaviour {
 	private GameObject gameArea;
@@ -36,7 +36,6 @@ public class PreSpawnTest : MonoBehaviour {
 		}
 		if(touchedOther) {
 			gameArea.SendMessage("SpawnBad", gameObject);
-			Destroy(gameObject);
 		}
 		else {
 			gameArea.SendMessage("SpawnGood", gameObject);

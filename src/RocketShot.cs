@@ -27,7 +27,7 @@ public class RocketShot : MonoBehaviour
 	{
 		if(explosion)
 		{
-			GameObject newExplosion = Object.Instantiate(explosion,gameObject.transform.position,new Quaternion())
+			GameObject newExplosion = Object.Instantiate(explosion,gameObject.transform.position,Quaternion.identity)
 				as GameObject;
 			
 			Upgrade ru = new Upgrade(UpgradeType.ROCKET_EXPLOSION);

@@ -117,6 +117,14 @@ public class HeroJobs : Play
         GrenadeThrow.grenadeCount = 0;
         Host.Hold("g", 2);
         Assert.Equal(0, GrenadeThrow.grenadeCount);
+
+        GrenadeThrow.grenadeCount = 1;
+        Host.MoveMouse(0, -1, 60);
+        hero.position += Vector3.up * 80;	// on a roof, the aim target on the street below
+        Host.Hold("g", 1);
+        Assert.Equal(0, GrenadeThrow.grenadeCount);
+        Host.Step(2);
+        Assert.All(Object.FindObjectsOfType(typeof(GrenadeShot)), g => Assert.False(float.IsNaN(((GrenadeShot)g).transform.position.y)));
         Assert.Empty(Host.Errors);
     }
 

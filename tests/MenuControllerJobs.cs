@@ -64,14 +64,20 @@ public class MenuControllerJobs : Play
         Animation hero = GameObject.Find("bad robot").animation;
         AudioSource.PlayClipAtPoint(new AudioClip("bang", 10), Vector3.zero);
         AudioSource bang = GameObject.Find("One shot audio").GetComponent<AudioSource>();
+        AudioSource done = new GameObject("click sound").AddComponent<AudioSource>();
+        done.clip = new AudioClip("click", 0.2f);
+        done.Play();
+        Do("wait 8");
         Do("escape");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(hero.enabled);
         Assert.False(bang.isPlaying);
         Do("click PLAY");
+        Do("click 700 350");	// PLAY again, where the button has slid to
         Assert.Equal(1f, Time.timeScale);
         Assert.True(hero.enabled);
         Assert.True(bang.isPlaying);
+        Assert.False(done.isPlaying);
         Do("wait 6");
         Assert.False(Shows("OPTIONS"));
 

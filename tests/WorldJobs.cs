@@ -77,6 +77,7 @@ public class WorldJobs : Play
         HeroHealthController health = Hero.GetComponent<HeroHealthController>();
         CivilianAIBase[] enemies = All<CivilianAIBase>();
         Assert.Equal(20, enemies.Length);
+        Assert.Empty(All<PreSpawnTest>());
         Vector3[] start = enemies.Select(e => e.transform.position).ToArray();
         Do("wait 60");
         Assert.Contains(enemies, e => e is CivilianAI && (e.transform.position - start[System.Array.IndexOf(enemies, e)]).magnitude > 1);
@@ -86,6 +87,7 @@ public class WorldJobs : Play
         Do("mouse 18 -1 1");	// face -z, looking down
         CivilianAI civilian = All<CivilianAI>()[0];
         civilian.transform.position = new Vector3(0, 0, -40);
+        Child(civilian.transform, "head").gameObject.AddComponent<Rigidbody>().isKinematic = true;	// a part with a body of its own
         Do("wait 1");
         Do("hold 1 mouse 0");
         float distance = (civilian.transform.position - Hero.position).magnitude;
@@ -98,6 +100,8 @@ public class WorldJobs : Play
         Assert.InRange(GameHud.destructionValue, 20, 29);
         Assert.True(HeroHealthController.energy > energy - 6);
         Assert.Equal(2, All<DestroyUsedPart>().Count(d => d.transform.parent == null && d.rigidbody != null));
+        // Each piece gets nearly all of the rifle's 10 damage times adjustedForce 6 as its push.
+        Assert.All(All<DestroyUsedPart>(), d => Assert.True(d.rigidbody.velocity.magnitude > 0.8f * 10 * 6 / d.rigidbody.mass));
         CivilianPoliceAI far = All<CivilianPoliceAI>()[0];
         far.transform.position = Hero.position + new Vector3(500, 0, 0);
         Do("wait 10");
@@ -110,6 +114,12 @@ public class WorldJobs : Play
         Assert.Equal(1, EnemySpawning.threatLevel);
         for (int i = 0; i < 10 && health.health == 100; i++) Do("wait 15");
         Assert.True(health.health < 100);
+        CivilianPoliceAI away = All<CivilianPoliceAI>().First(p => p.enemyType == EnemyType.Normal);
+        away.transform.position = Hero.position + new Vector3(-30, 0, -10);
+        away.transform.rotation = Quaternion.Euler(0, 180, 0);	// the hero behind it on its left
+        away.lastAttackTime = -10;
+        Do("wait 1");
+        Assert.Equal(-10, away.lastAttackTime);
         Assert.Empty(Host.Errors);
     }
 
@@ -142,6 +152,7 @@ public class WorldJobs : Play
         Assert.True(Shows("THREAT: 1"));
         Assert.True(Shows("Destruction: 0/500"));
         EnemySpawning.CurrentGoalAmountEarned = 499;	// one broken part short of the goal
+        Do("mouse 0 -1 1");	// down to the part still standing
         Do("hold 9 mouse 0");
         Assert.True(Shows("THREAT: 2"));
         Assert.True(Shows("Kills: 0/50"));

@@ -28,6 +28,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
