@@ -73,7 +73,6 @@ public class MenuControllerJobs : Play
         Assert.False(hero.enabled);
         Assert.False(bang.isPlaying);
         Do("click PLAY");
-        Do("click 700 350");	// PLAY again, where the button has slid to
         Assert.Equal(1f, Time.timeScale);
         Assert.True(hero.enabled);
         Assert.True(bang.isPlaying);
