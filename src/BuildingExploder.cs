@@ -83,7 +83,7 @@ public class BuildingExploder : MonoBehaviour
 		health -= rayAndHit.damage;
 		health = Mathf.Clamp (health, 0.0f, maxHealth);
 		if (hitParticles) {
-			GameObject showParticles = Instantiate (hitParticles, rayAndHit.hitPoint, Quaternion.LookRotation (-rayAndHit.ray.direction)) as GameObject;
+			Instantiate (hitParticles, rayAndHit.hitPoint, Quaternion.LookRotation (-rayAndHit.ray.direction));
 		}
 		if (hitSound) {
 			AudioSource.PlayClipAtPoint (hitSound, rayAndHit.hitPoint, 0.6f);
@@ -199,7 +199,7 @@ public class BuildingExploder : MonoBehaviour
 			// Effects play only while physicsAdded is false, so just the building's first break
 			// shows them, once per fragment.
 			if (!physicsAdded && houseDeadParticles != null) {
-				GameObject showParticles = Instantiate (houseDeadParticles, main.transform.position, new Quaternion ()) as GameObject;
+				Instantiate (houseDeadParticles, main.transform.position, new Quaternion ());
 			}
 			//play a sound
 			if (!physicsAdded && houseDeadSound != null) {
@@ -225,7 +225,7 @@ public class BuildingExploder : MonoBehaviour
 	{
 		for (int i = 0; i < destructibles.Length; i++) {
 			if (destructibles [i] != null) {
-				Rigidbody rb = destructibles [i].AddComponent ("Rigidbody") as Rigidbody;
+				destructibles [i].AddComponent ("Rigidbody");
 				// Slam effects are added only at Simple quality or higher.
 				if (QualitySettings.currentLevel >= QualityLevel.Simple) {
 					destructibles [i].AddComponent ("ObjectSlamEffect");

@@ -40,11 +40,6 @@ void Dead(RayAndHit rayAndHit){
             children2[i].AddComponent("DestroyUsedPart");
             children2[i].SendMessage("StartClock", 8);
             
-            Vector3 distvector = rayAndHit.hitPoint - children2[i].transform.position;
-            distvector.Normalize();
-            distvector *= rayAndHit.damage * adjustedForce;
-
-            float distance = (rayAndHit.hitPoint - children2[i].transform.position).magnitude;
             float rayForce = rayAndHit.damage * adjustedForce;
             // Force is damage * adjustedForce, fading out at ExplosionArea from the hit, with an
             // upward modifier of 3.

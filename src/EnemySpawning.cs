@@ -134,10 +134,8 @@ public class EnemySpawning : MonoBehaviour {
 		}
 	}
 	void SpawnBad(GameObject testObject) {
-		bool found = false;
 		for(int x = 0; x < totalCivilians + totalPolice; x++) {
 			if((civilians[x] == testObject)) {
-				found = true;
 				civilians[x] = null;
 				if(x < totalCivilians) {
 					SpawnEnemy(x, civilianPrefab);
@@ -203,7 +201,7 @@ public class EnemySpawning : MonoBehaviour {
 		if(englargeTime == 30) {
 			Vector3 spawnSpot = gameObject.transform.position;
 			spawnSpot.y += 600;
-			GameObject tempObject = Instantiate(enlargeTest, spawnSpot, gameObject.transform.rotation) as GameObject;
+			Instantiate(enlargeTest, spawnSpot, gameObject.transform.rotation);
 			englargeTime = 0;
 		}
 		// Advances one level when the current goal is met and stops at 7. A buildings goal is

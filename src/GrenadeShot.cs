@@ -17,8 +17,7 @@ public class GrenadeShot : MonoBehaviour {
 			GameObject spawnExplosion = Instantiate(explosion, 
 				gameObject.transform.position, new Quaternion()) as GameObject;
 			Upgrade grenadeExplodeDamage = new Upgrade(UpgradeType.HERO_GRENADE_DAMAGE);
-			int damage = 0;
-			damage = (int)grenadeExplodeDamage.GetCurrentValue();
+			int damage = (int)grenadeExplodeDamage.GetCurrentValue();
 			spawnExplosion.SendMessage("Explode", damage);
 			Destroy(gameObject);
 		}

@@ -46,7 +46,6 @@ public class GunAimer : MonoBehaviour {
 			Vector3 curForward = transform.TransformDirection(Vector3.forward);
 			float tempAtan = Mathf.Atan2(curForward.x, curForward.z) * Mathf.Rad2Deg;
 			float lastAtan = Mathf.Atan2(lastForward.x, lastForward.z) * Mathf.Rad2Deg;
-			float paired = Mathf.Clamp(tempAtan, -360, 360);
 			pivotFix = lastAtan - tempAtan;
 			lastForward = curForward;
 		}
@@ -55,8 +54,6 @@ public class GunAimer : MonoBehaviour {
 			// Target in the pivot's local space. Atan2(x, z) is the yaw still needed.
 			Vector3 dir = aimPivot[x].transform.InverseTransformPoint(targetPos);
 			float targetAngle2 = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
-			float targetAngle = Mathf.Atan2(dir.z, dir.y) * Mathf.Rad2Deg;
-			targetAngle -= 90;
 			// Step limit per frame. At 60 fps this is about 3.3 degrees.
 			float clamped2 = 200 * Time.deltaTime;
 			float paired = Mathf.Clamp(targetAngle2, -clamped2, clamped2);

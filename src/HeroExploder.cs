@@ -22,8 +22,8 @@ public class HeroExploder : MonoBehaviour {
 	void Explode() {
 	    if(hitParticles)
 	    {
-			GameObject newHitParticle = Instantiate(hitParticles, 
-				gameObject.transform.position, new Quaternion()) as GameObject;
+			Instantiate(hitParticles, 
+				gameObject.transform.position, new Quaternion());
 	    }
 		Transform[] allHeroChildren = GetComponentsInChildren<Transform>();
 		GameObject[] allHeroParts = new GameObject[allHeroChildren.Length];

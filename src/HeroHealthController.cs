@@ -119,8 +119,8 @@ public class HeroHealthController : MonoBehaviour {
 			}
 		    if(hitParticles)
 		    {
-				GameObject newHitParticle = Instantiate(hitParticles, rayAndHit.hitPoint, 
-					Quaternion.LookRotation(-rayAndHit.ray.direction)) as GameObject;
+				Instantiate(hitParticles, rayAndHit.hitPoint, 
+					Quaternion.LookRotation(-rayAndHit.ray.direction));
 		    }
 			if(hitSound) {
 				AudioSource.PlayClipAtPoint(hitSound, rayAndHit.hitPoint, .6f);

@@ -151,8 +151,6 @@ public class MenuController : MonoBehaviour
                     key = "space";
                 else if (Input.GetKey("mouse 0"))
                     key = "mouse 0";
-                else if (Input.GetKey("mouse 0"))
-                    key = "mouse 0";
                 else if (Input.GetKey("mouse 1"))
                     key = "mouse 1";
                 else if (Input.GetKey("mouse 2"))
@@ -422,7 +420,6 @@ public class MenuController : MonoBehaviour
                 }
 
                 //controls settings
-                string moveTypeCurrent = DataManager.MoveFire;
                 if (recordNextKey == -1)
                     GUI.Label(new Rect(425f, 100f, 320, 30f), "Press the button for the control you want to change.", "upgrade text");
                 else

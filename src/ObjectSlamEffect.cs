@@ -41,12 +41,12 @@ public class ObjectSlamEffect : MonoBehaviour
             // does not.
             if (lastVelocityMagnitude - lastNumb > hitSpeed)
             {
-                GameObject particles = Instantiate(hitParticles, gameObject.transform.position, new Quaternion()) as GameObject;
+                Instantiate(hitParticles, gameObject.transform.position, new Quaternion());
                 hitCount++;
             }
             else if (lastAngleMagnitude - angleMagnitude > hitSpeed)
             {
-                GameObject particles = Instantiate(hitParticles, gameObject.transform.position, new Quaternion()) as GameObject;
+                Instantiate(hitParticles, gameObject.transform.position, new Quaternion());
                 hitCount++;
             }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class RocketShot : MonoBehaviour
 {
 	bool shotFired;
-	UnityEngine.Vector3 dir;
+	Vector3 dir;
 	float rocketSpeed = 500;
 	public GameObject explosion;
 

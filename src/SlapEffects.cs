@@ -24,7 +24,7 @@ public class SlapEffects : MonoBehaviour {
 
 		if(timeLeft < initialTime/1.5f && going)
 		{
-			follow.transform.parent = null as Transform;
+			follow.transform.parent = null;
 		}
 
 		if(timeLeft < 0 && going)

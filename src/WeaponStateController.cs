@@ -251,7 +251,6 @@ IEnumerator Slap()
 	yield return new WaitForSeconds(0.2f);
 	
 	Vector3 startPosition = new Vector3();
-	Vector3 endPosition = new Vector3();
 	
 	// Sweep starts 10 units behind the spine and runs 19 forward with radius 12, so enemies
 	// slightly behind or beside the hero are also caught.
@@ -260,8 +259,6 @@ IEnumerator Slap()
 	
 	startPosition = spine.TransformPoint(startPosition);
 	
-	
-	endPosition = startPosition + (spine.forward * (19));
 	
 	Ray newRay = new Ray(startPosition,spine.forward* 19);
 	
