@@ -167,8 +167,8 @@ public IEnumerator CarpetBomb(){
     while (i < 3){
         Vector3 bombPos = gameObject.transform.position;
         bombPos.y -= 30;
-        GameObject flash = Instantiate(bombDrop, bombPos, new Quaternion()) as GameObject;
-        flash.SendMessage("Fire", damage);
+        GameObject bomb = Instantiate(bombDrop, bombPos, new Quaternion()) as GameObject;
+        bomb.SendMessage("Fire", damage);
         yield return new WaitForSeconds(aimTime);
         i++;
     }

@@ -26,8 +26,8 @@ public class DropBomb : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter () {
         if (explosion) {
-            GameObject flash = Instantiate (explosion, gameObject.transform.position, Quaternion.identity) as GameObject;
-            flash.SendMessage ("Explode", damage);
+            GameObject newExplosion = Instantiate (explosion, gameObject.transform.position, Quaternion.identity) as GameObject;
+            newExplosion.SendMessage ("Explode", damage);
         }
         Destroy (gameObject);
     }

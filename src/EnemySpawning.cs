@@ -11,7 +11,7 @@ public class EnemySpawning : MonoBehaviour {
 	public GameObject[] policePrefabs;
 	public GameObject preSpawnTest;
 	public GameObject enlargeTest;
-	private int englargeTime;
+	private int enlargeTime;
 	public GameObject floor;
 	
 	public int civilianOffset = 10;
@@ -197,12 +197,12 @@ public class EnemySpawning : MonoBehaviour {
 			return;
 		}
 		// Every 30 unpaused frames, drops an enlargeTest 600 units above this object.
-		englargeTime++;
-		if(englargeTime == 30) {
+		enlargeTime++;
+		if(enlargeTime == 30) {
 			Vector3 spawnSpot = gameObject.transform.position;
 			spawnSpot.y += 600;
 			Instantiate(enlargeTest, spawnSpot, gameObject.transform.rotation);
-			englargeTime = 0;
+			enlargeTime = 0;
 		}
 		// Advances one level when the current goal is met and stops at 7. A buildings goal is
 		// capped at the number of buildings present.

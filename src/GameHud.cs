@@ -16,9 +16,9 @@ public class PointsAdded {
 		startPosition = placement;
 	}
 	public PointsAdded(int newPoints, Vector3 newPlacement) {
-		Vector3 placement2 = Camera.main.WorldToScreenPoint(newPlacement);
-		placement.x = placement2.x;
-		placement.y = placement2.y;
+		Vector3 screenPoint = Camera.main.WorldToScreenPoint(newPlacement);
+		placement.x = screenPoint.x;
+		placement.y = screenPoint.y;
 		points = newPoints;
 		startPosition = placement;
 	}

@@ -44,20 +44,20 @@ public class GunAimer : MonoBehaviour {
 		// the world. For example, the body going from 0 to 10 degrees gives pivotFix -10.
 		if(lastForward != transform.TransformDirection(Vector3.forward)) {
 			Vector3 curForward = transform.TransformDirection(Vector3.forward);
-			float tempAtan = Mathf.Atan2(curForward.x, curForward.z) * Mathf.Rad2Deg;
+			float curAtan = Mathf.Atan2(curForward.x, curForward.z) * Mathf.Rad2Deg;
 			float lastAtan = Mathf.Atan2(lastForward.x, lastForward.z) * Mathf.Rad2Deg;
-			pivotFix = lastAtan - tempAtan;
+			pivotFix = lastAtan - curAtan;
 			lastForward = curForward;
 		}
 		for(int x = 0; x < aimPivot.Length; x++) {
 			aimPivot[x].transform.Rotate(0, pivotFix, 0);
 			// Target in the pivot's local space. Atan2(x, z) is the yaw still needed.
 			Vector3 dir = aimPivot[x].transform.InverseTransformPoint(targetPos);
-			float targetAngle2 = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
+			float targetAngle = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
 			// Step limit per frame. At 60 fps this is about 3.3 degrees.
-			float clamped2 = 200 * Time.deltaTime;
-			float paired = Mathf.Clamp(targetAngle2, -clamped2, clamped2);
-			aimPivot[x].transform.Rotate(0, paired, 0);
+			float clampedAngle = 200 * Time.deltaTime;
+			float finalAngle = Mathf.Clamp(targetAngle, -clampedAngle, clampedAngle);
+			aimPivot[x].transform.Rotate(0, finalAngle, 0);
 		}
 	}
 }

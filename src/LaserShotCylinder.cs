@@ -16,7 +16,7 @@ public class LaserShotCylinder : MonoBehaviour
     private float laserLength = 1f;
     private bool shotFired;
 
-    private Renderer [] allMaterial;
+    private Renderer [] allRenderers;
 
     void Start()
     {
@@ -44,20 +44,20 @@ public class LaserShotCylinder : MonoBehaviour
         laserLength = newScale.x;
         gameObject.transform.localScale = newScale;
         shotFired = true;
-        allMaterial = GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < allMaterial.Length; i++)
+        allRenderers = GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < allRenderers.Length; i++)
         {
             // Texture tiles along the beam in proportion to length so long shots are not
             // stretched; a length of 200 repeats it twice.
-            allMaterial[i].material.mainTextureScale = new Vector2(1f, laserLength / 100f);
-            allMaterial[i].material.SetColor("_TintColor", laserColors[0]);
+            allRenderers[i].material.mainTextureScale = new Vector2(1f, laserLength / 100f);
+            allRenderers[i].material.SetColor("_TintColor", laserColors[0]);
         }
 
     }
 
     void Update()
     {
-        // Nothing runs until Fire has set allMaterial, so an unfired instance never touches its
+        // Nothing runs until Fire has set allRenderers, so an unfired instance never touches its
         // renderers.
         if (shotFired)
         {
@@ -91,11 +91,11 @@ public class LaserShotCylinder : MonoBehaviour
             // overshoot holds it there.
             Color currentColor = Color.Lerp(laserColors[lowerColor], laserColors[upperColor], (colorRange - lowerColor) * 1.2f);
 
-            for (int i = 0; i < allMaterial.Length; i++)
+            for (int i = 0; i < allRenderers.Length; i++)
             {
                 //texture scrolling
-                allMaterial[i].material.mainTextureOffset = new Vector2(0, -Time.time * 2);
-                allMaterial[i].material.SetColor("_TintColor", currentColor);
+                allRenderers[i].material.mainTextureOffset = new Vector2(0, -Time.time * 2);
+                allRenderers[i].material.SetColor("_TintColor", currentColor);
             }
         }
     }

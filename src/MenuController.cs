@@ -472,7 +472,7 @@ public class MenuController : MonoBehaviour
 
                 if (shotgunUnlocked || minigunUnlocked || rocketUnlocked)
                 {
-                    GUI.Window(0, new Rect(300, 200, 300, 100), DoMyWindow, "New Weapon", "upgrade title");
+                    GUI.Window(0, new Rect(300, 200, 300, 100), NewWeaponWindow, "New Weapon", "upgrade title");
                 }
 
             }
@@ -483,7 +483,7 @@ public class MenuController : MonoBehaviour
     /// <summary>
     /// Only the highest weapon flag is shown; SaveStats sets at most one per life.
     /// </summary>
-    private void DoMyWindow(int windowID)
+    private void NewWeaponWindow(int windowID)
     {
 
 

@@ -32,14 +32,14 @@ public class ObjectSlamEffect : MonoBehaviour
             Vector3 currentAngleVelocity = gameObject.rigidbody.angularVelocity;
 
 
-            float lastNumb = currentVelocity.magnitude;
+            float velocityMagnitude = currentVelocity.magnitude;
             float lastVelocityMagnitude = lastVelocity.magnitude;
             float angleMagnitude = currentAngleVelocity.magnitude;
             float lastAngleMagnitude = lastAngleVelocity.magnitude;
 
             // A drop from 50 to 5 in one step (45 > 40) counts as an impact; a steady slowdown
             // does not.
-            if (lastVelocityMagnitude - lastNumb > hitSpeed)
+            if (lastVelocityMagnitude - velocityMagnitude > hitSpeed)
             {
                 Instantiate(hitParticles, gameObject.transform.position, new Quaternion());
                 hitCount++;

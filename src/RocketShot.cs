@@ -30,8 +30,8 @@ public class RocketShot : MonoBehaviour
 			GameObject newExplosion = Object.Instantiate(explosion,gameObject.transform.position,Quaternion.identity)
 				as GameObject;
 			
-			Upgrade ru = new Upgrade(UpgradeType.ROCKET_EXPLOSION);
-			int newDamage = (int)ru.GetCurrentValue();
+			Upgrade explosionDamage = new Upgrade(UpgradeType.ROCKET_EXPLOSION);
+			int newDamage = (int)explosionDamage.GetCurrentValue();
 				
 			newExplosion.SendMessage("Explode",newDamage);
 		}

@@ -257,7 +257,7 @@ public class StartMenuGui : MonoBehaviour {
 					}
 					else if(curUpgrade.upgradeType == UpgradeType.ROCKET_GRENADE)
 					{
-						Upgrade curRe = new Upgrade(UpgradeType.GRENADE_AMOUNT);
+						Upgrade grenadeAmount = new Upgrade(UpgradeType.GRENADE_AMOUNT);
 						
 						GUI.Label(new Rect(30, 170, 460, 30), 
 						          "Damage: "+curUpgrade.upgradeList[curLevel].ToString()+
@@ -266,7 +266,7 @@ public class StartMenuGui : MonoBehaviour {
 						
 						
 						GUI.Label(new Rect(30, 190, 460, 30), 
-						          "Grenade Amount: "+curRe.upgradeList[curLevel].ToString()
+						          "Grenade Amount: "+grenadeAmount.upgradeList[curLevel].ToString()
 						          , 
 						          "upgrade text");
 						
@@ -338,7 +338,7 @@ public class StartMenuGui : MonoBehaviour {
 					}
 					else if(curUpgrade.upgradeType == UpgradeType.ROCKET_GRENADE)
 					{
-						Upgrade curRe = new Upgrade(UpgradeType.GRENADE_AMOUNT);
+						Upgrade grenadeAmount = new Upgrade(UpgradeType.GRENADE_AMOUNT);
 						
 						GUI.Label(new Rect(30, 170, 460, 30), 
 						          "Damage: "+curUpgrade.upgradeList[curLevel].ToString()
@@ -347,7 +347,7 @@ public class StartMenuGui : MonoBehaviour {
 						
 						
 						GUI.Label(new Rect(30, 190, 460, 30), 
-						          "Grenade Amount: "+curRe.upgradeList[curLevel].ToString()
+						          "Grenade Amount: "+grenadeAmount.upgradeList[curLevel].ToString()
 						          , 
 						          "upgrade text");
 						

@@ -179,12 +179,12 @@ private void Fire(){
 				animation.Play("slap");
 				StartCoroutine(Slap());
 			}else if(weaponType == WeaponType.Rocket){
-				Vector3 temp = aimTarget.position - rightGun.position;
-				temp.Normalize();
+				Vector3 shootDir = aimTarget.position - rightGun.position;
+				shootDir.Normalize();
 				
 				var flash = Instantiate(muzzleFlash,rightGun.position,new Quaternion()) as GameObject;
 				
-				flash.SendMessage("Fire",temp);
+				flash.SendMessage("Fire",shootDir);
 			}else{
 				OnFire();
 			}
@@ -199,14 +199,14 @@ private void OnFire(){
 		
 		if(accuracy > 0){
 			Vector3 tempSphere = Random.onUnitSphere;
-			Vector3 temp3 = tempSphere - shootDir;
+			Vector3 deviation = tempSphere - shootDir;
 			// Rejection sampling: keeps drawing unit vectors until one lies within accuracy/2 of
 			// the aim direction. The second clause can only be true when the first already is, so
 			// the loop ends on the first draw within accuracy/2. Small values like 0.01 can need
 			// many draws per shot.
-			while(temp3.magnitude > accuracy/2 || (temp3.magnitude > accuracy && Random.value < 0.25f)){
+			while(deviation.magnitude > accuracy/2 || (deviation.magnitude > accuracy && Random.value < 0.25f)){
 				tempSphere = Random.onUnitSphere;
-				temp3 = tempSphere - shootDir;
+				deviation = tempSphere - shootDir;
 			}
 			
 			shootDir = tempSphere;
